@@ -9,6 +9,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Attributes;
 using Nucleon.Deals;
 using Rhino.Geometry;
+using Point = System.Drawing.Point;
 
 namespace Nucleon.Attribute
 {

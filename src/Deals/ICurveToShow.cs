@@ -15,4 +15,16 @@ namespace Nucleon.Deals
         List<Curve[]> CurveToshow { get; }
         List<Color> ColorToshow { get; }
     }
+
+    /// <summary>
+    /// Base of the components that show curves: their attributes draw the curves and offer the line
+    /// thickness.
+    /// </summary>
+    public abstract class CurveToShowComp : NucleComp, ICurveToShow
+    {
+        public abstract List<Curve[]> CurveToshow { get; }
+        public abstract List<Color> ColorToshow { get; }
+
+        public override void CreateAttributes() => m_attributes = new Attribute.Att_Overlaydraw(this);
+    }
 }
