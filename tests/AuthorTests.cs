@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using Grasshopper.GUI.Canvas;
 using Grasshopper.Kernel;
+using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Special;
 using Nucleon.Abstracts;
 using Nucleon.Attribute;
@@ -134,18 +135,18 @@ namespace Nucleon.Tests
             var shower = new Shower();
             Host.Place(shower);
             var p = shower.Attributes.Pivot;
-            var thin = Host.Draw(shower, GH_CanvasChannel.Overlay);
+            var thin = Host.Draw(shower, GH_CanvasChannel.Objects);
             // Ten canvas units to one curve unit, with y upward.
             Assert.True(Host.Shows(thin, new RectangleF(p.X + 15, p.Y, 1, 1), Color.Red));
             Assert.True(Host.Shows(thin, new RectangleF(p.X + 9, p.Y - 21, 3, 3), Color.Blue));
             Assert.False(Host.Shows(thin, new RectangleF(p.X + 15, p.Y + 2, 1, 1), Color.Red));
             Assert.Equal(GH_ObjectResponse.Capture, Host.Down(shower, Dot(shower, 3)));
-            var thick = Host.Draw(shower, GH_CanvasChannel.Overlay);
+            var thick = Host.Draw(shower, GH_CanvasChannel.Objects);
             Assert.True(Host.Shows(thick, new RectangleF(p.X + 15, p.Y + 2, 1, 1), Color.Red));
         }
 
         [Fact]
-        public void Push_buttons_below_the_body_stay_active_until_released_on_them()
+        public void Push_buttons_below_the_body_are_active_from_the_press_to_the_release()
         {
             var canvas = new Canvas_Objects();
             Host.Place(canvas);
@@ -164,22 +165,31 @@ namespace Nucleon.Tests
             })
             {
                 Assert.Equal(GH_ObjectResponse.Capture, Host.Down(owner, centre));
-                Assert.Equal(GH_ObjectResponse.Ignore, Host.Up(owner, PointF.Empty));
                 Assert.True(active());
                 Assert.Equal(GH_ObjectResponse.Release, Host.Up(owner, centre));
                 Assert.False(active());
+                // A release off the button ends the press as well.
+                Host.Down(owner, centre);
+                Assert.Equal(GH_ObjectResponse.Release, Host.Up(owner, PointF.Empty));
+                Assert.False(active());
             }
-            Assert.Equal(2, probe.Solves);
+            Assert.Equal(4, probe.Solves);
         }
 
         [Fact]
         public void Hub_widens_the_body_moves_the_grips_out_and_reports_the_outputs()
         {
             var probe = new Probe(p => new Att_hub(p, "Go", 240, true));
-            var document = Host.Place(probe);
-            probe.Params.Input[0].SetPersistentData("abc");
+            var texts = new[] {new Param_String(), new Param_String()};
+            var document = Host.Place(probe, texts[0], texts[1]);
+            foreach (var text in texts)
+            {
+                text.SetPersistentData("abc");
+                probe.Params.Input[0].AddSource(text);
+            }
             document.NewSolution(false);
             var picture = Host.Draw(probe, GH_CanvasChannel.Objects);
+            Assert.Equal(2, probe.Params.Output[0].VolatileData.StructureProxy.Count);
             var bounds = probe.Attributes.Bounds;
             Assert.Equal(240, bounds.Width);
             Assert.Equal(bounds.Left, probe.Params.Input[0].Attributes.Bounds.Left);
@@ -217,6 +227,13 @@ namespace Nucleon.Tests
             var pivot = tagged.Attributes.Pivot;
             Host.Down(tagged, new PointF(tagged.Attributes.Bounds.Left + 19, pivot.Y + 20 + 14 + 5));
             Assert.Equal((1, 1), (tags.Activate, tagged.Solves));
+
+            var column = new Probe(p => new Att_radiotag(p, Enumerable.Range(0, 9).Select(i => "t" + i).ToArray(), 10, 20));
+            Host.Place(column);
+            var lowest = new PointF(column.Attributes.Bounds.Left + 19, column.Attributes.Pivot.Y + 20 + 14 * 8 + 5);
+            Host.Down(column, lowest);
+            Assert.Equal(8, ((Att_radiotag) column.Attributes).Activate);
+            Assert.True(column.Attributes.Bounds.Bottom >= lowest.Y + 5);
         }
 
         [Fact]

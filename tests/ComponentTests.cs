@@ -83,7 +83,7 @@ namespace Nucleon.Tests
             extract.Params.Input[0].SetPersistentData("*");
             extract.Params.Input[1].SetPersistentData(6);
             document.NewSolution(false);
-            Assert.Equal(new[] {"Chernobyl"}, Host.Out(extract, 0));
+            Assert.Equal(new[] {"Canvas_Objects"}, Host.Out(extract, 0));
         }
 
         [Fact]
@@ -118,17 +118,23 @@ namespace Nucleon.Tests
         {
             var canvas = new Canvas_Objects();
             var info = new Info();
-            var document = Host.Place(canvas, info);
+            var probe = new Probe(p => new Att_report(p));
+            var document = Host.Place(canvas, info, probe);
             info.Params.Input[0].AddSource(canvas.Params.Output[2]);
+            probe.Params.Input[0].AddSource(canvas.Params.Output[0]);
+            probe.Params.Input[0].AddSource(canvas.Params.Output[1]);
             document.NewSolution(false);
             Assert.Equal(new[]
             {
                 "Canvas Objects", "CanObj", canvas.ComponentGuid.ToString(), canvas.InstanceGuid.ToString(),
-                canvas.Attributes.Pivot.ToString(), "Nucleon", "Chernobyl"
+                canvas.Attributes.Pivot.ToString(), "Nucleon", "Canvas_Objects"
             }, Enumerable.Range(0, 7).Select(i => Host.Out(info, i).Single()));
             var report = Host.Draw(info, GH_CanvasChannel.Overlay);
             var bounds = info.Attributes.Bounds;
             Assert.True(Host.Shows(report, new RectangleF(bounds.Left, bounds.Bottom + 20, 150, 90), Color.Maroon, 300));
+            // The report reads a two-branch output without merging its branches.
+            Host.Draw(probe, GH_CanvasChannel.Overlay);
+            Assert.Equal(2, probe.Params.Output[0].VolatileData.StructureProxy.Count);
         }
 
         [Fact]

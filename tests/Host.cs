@@ -67,8 +67,8 @@ namespace Nucleon.Tests
     }
 
     /// <summary>
-    /// A component author's component: echoes its text input and counts its solves; its attributes
-    /// are the ones given, or NucleComp's own.
+    /// A component author's component: echoes its text input, branch by branch, and counts its
+    /// solves; its attributes are the ones given, or NucleComp's own.
     /// </summary>
     public class Probe : NucleComp
     {
@@ -99,8 +99,7 @@ namespace Nucleon.Tests
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             Solves++;
-            var text = "";
-            if (DA.GetData(0, ref text)) DA.SetData(0, text);
+            DA.SetDataTree(0, Params.Input[0].VolatileData);
         }
     }
 }

@@ -169,7 +169,7 @@ namespace Nucleon.Abstracts
             get
             {
                 var col = Tint;
-                var brush = new SolidBrush(col);
+                using var brush = new SolidBrush(col);
                 Color r;
                 // Dark text on light tints and light text on dark tints, split at brightness 0.5.
                 r = col.GetBrightness() > 0.5 ? Color.FromArgb(56, 63, 65) : Color.FromArgb(209, 224, 227);

@@ -120,8 +120,8 @@ namespace Nucleon.Attribute
         {
             if (e.Button == MouseButtons.Left)
             {
-                // Releasing outside the button leaves Activate true.
-                if (((RectangleF)ButtonBounds).Contains(e.CanvasLocation))
+                // A press on the button ends at the release, wherever it lands.
+                if (Activate)
                 {
                     Activate = false;
                     // A second recompute lets the component run again with Activate false.

@@ -82,7 +82,7 @@ namespace Nucleon.Attribute
                 Buts.Add(new Rectangle((int)(i * dist + start), ButtonBounds.Y, space, space));
 
             // Each curve list becomes polylines in canvas space, one point array per curve.
-            var t = Comp.CurveToshow.Select(i => i.Select(dryer).ToArray()).ToArray();
+            var t = Comp.CurveToshow.Select(i => i.Select(dryer).Where(j => j != null).ToArray()).ToArray();
             var thick = ThicknessBank[Activate];
             try
             {
@@ -105,9 +105,8 @@ namespace Nucleon.Attribute
                 r.Inflate(-2, -2);
                 graphics.FillEllipse(Brushes.Black, r);
             }
-            // When curves exist the Objects pass returns early, so they are drawn only in the
-            // other channels.
-            if (channel == GH_CanvasChannel.Objects && pokets.Any()) return;
+            // Curves are drawn once, in the Objects pass, over the body.
+            if (channel != GH_CanvasChannel.Objects || !pokets.Any()) return;
             foreach (var p in pokets)
             {
                 foreach (var j in p.Points)
@@ -137,7 +136,7 @@ namespace Nucleon.Attribute
 
         /// <summary>
         /// Converts a curve to points offset by Pivot; curves that are not already polylines are
-        /// approximated first.
+        /// approximated first, and a failed approximation gives null.
         /// </summary>
         private PointF[] dryer(Curve coo)
         {
@@ -148,7 +147,7 @@ namespace Nucleon.Attribute
             if (!cc.TryGetPolyline(out pl))
             {
                 var s = cc.ToPolyline(5, 10, 0.2, 1, 0.01, 1, 0.5, 10, true);
-                s.TryGetPolyline(out pl);
+                if (s == null || !s.TryGetPolyline(out pl)) return null;
             }
             return
                 pl.Select(

@@ -85,9 +85,8 @@ namespace Nucleon.Attribute
             if (e.Button != MouseButtons.Left) return base.RespondToMouseUp(sender, e);
 
 
-            // A release outside the button leaves Activate true until a later release lands inside
-            // it.
-            if (!((RectangleF) ButtonBounds).Contains(e.CanvasLocation)) return base.RespondToMouseUp(sender, e);
+            // A press on the button ends at the release, wherever it lands.
+            if (!Activate) return base.RespondToMouseUp(sender, e);
             Activate = false;
             Owner.ExpireSolution(true);
             sender.Refresh();

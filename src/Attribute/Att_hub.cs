@@ -96,11 +96,10 @@ namespace Nucleon.Attribute
                 // per line.
                 var reports = string.Join("\n", Owner.Params.Output.Where(i =>
                 {
-                    var v = i.VolatileData;
-                    // Flattening merges every branch into one, so branch 0 holds all items.
-                    v.Flatten(null);
-                    return !v.IsEmpty && v.get_Branch(0).Count > 0 && v.get_Branch(0)[0] != null;
-                }).Select(i => i.Name + ": " + i.VolatileData.StructureProxy[0][0]));
+                    // Every branch's items in one list, read without changing the output's data.
+                    var v = i.VolatileData.StructureProxy.SelectMany(b => b.Cast<object>()).ToList();
+                    return v.Count > 0 && v[0] != null;
+                }).Select(i => i.Name + ": " + i.VolatileData.StructureProxy.SelectMany(b => b.Cast<object>()).First()));
                 graphics.DrawString(reports, FontServer.smallerAdjusted, Brushes.Maroon, new PointF(Bounds.X, Bounds.Bottom + 20));
             }
         }
@@ -125,8 +124,8 @@ namespace Nucleon.Attribute
                 return base.RespondToMouseUp(sender, e);
 
 
-            // Releasing off the button leaves Activate true until a later release on it.
-            if (!((RectangleF)ButtonBounds).Contains(e.CanvasLocation))
+            // A press on the button ends at the release, wherever it lands.
+            if (!Activate)
                 return base.RespondToMouseUp(sender, e);
 
             Activate = false;

@@ -78,8 +78,8 @@ namespace Nucleon.Attribute
                 var r = Buts[Activate];
                 r.Inflate(-2, -2);
                 graphics.FillEllipse(Brushes.Black, r);
-                pen.Dispose();
             }
+            pen.Dispose();
         }
 
         public override GH_ObjectResponse RespondToMouseDown(GH_Canvas sender, GH_CanvasMouseEvent e)

@@ -43,7 +43,7 @@ namespace Nucleon.Attribute
             var r = Bounds;
             r.Inflate(www, 0);
             // Space for n dots stacked at pitch 1.4 times size, plus 21 of margin.
-            r.Height += space*(n + 1) + 21;
+            r.Height += dist*(n + 1) + 21;
             // Taken before Bounds changes so the dots start at the old body bottom.
             var bott = Bounds.Bottom;
             Bounds = r;

@@ -23,19 +23,17 @@ namespace Nucleon.Attribute
             var res = string.Join("\n", Owner.Params.Output
                 .Where(i =>
                 {
-                    var structureProxy = i.VolatileData;
-                    // Flattening moves every item into a single branch, so branch 0 holds all
-                    // values; this rewrites the output data in place on every redraw.
-                    structureProxy.Flatten(null);
+                    // Every branch's items in order, as one list, read without changing the
+                    // output's data.
+                    var structureProxy = i.VolatileData.StructureProxy.SelectMany(b => b.Cast<object>()).ToList();
                     // Outputs with no data or a null first item are left out, so the text lists
                     // only outputs that have a value.
-                    return !structureProxy.IsEmpty
-                           && structureProxy.get_Branch(0).Count > 0
-                           && structureProxy.get_Branch(0)[0] != null;
+                    return structureProxy.Count > 0
+                           && structureProxy[0] != null;
                 })
                 .Select(i =>
                     i.Name + ": " +
-                    i.VolatileData.StructureProxy[0][0].ToString()
+                    i.VolatileData.StructureProxy.SelectMany(b => b.Cast<object>()).First().ToString()
                 ));
 
             // Drawn 20 units under the component; with no matching outputs an empty string is

@@ -68,11 +68,11 @@ namespace Nucleon.Chernobyl
             try
             {
                 // The type name is split on dots: the first part is reported as the plugin and the
-                // second as the class. For example "A.B.C" gives "A" and "B", and a name with no
+                // last as the class. For example "A.B.C" gives "A" and "C", and a name with no
                 // dot throws before Class is set.
                 string[] abc = obj.Split('.');
                 DA.SetData(index++, abc[0]);
-                DA.SetData(index++, abc[1]);
+                DA.SetData(index++, abc.Skip(1).Last());
 
             }
             catch (Exception)
