@@ -82,10 +82,10 @@ namespace Nucleon.Attribute
             base.Render(canvas, graphics, channel);
             Bounds = bound_this;
             if (channel != GH_CanvasChannel.Objects) return;
-            var rEvgangelionCapsule = GH_Capsule.CreateTextCapsule(ButtonBounds, ButtonBounds,
+            var capsule = GH_Capsule.CreateTextCapsule(ButtonBounds, ButtonBounds,
                 GH_Palette.Black, Namec, 3, Activate ? 0 : 3);
-            rEvgangelionCapsule.Render(graphics, Selected, Owner.Locked, false);
-            rEvgangelionCapsule.Dispose();
+            capsule.Render(graphics, Selected, Owner.Locked, false);
+            capsule.Dispose();
             AttMethods.Addresetdisplay(this, channel, graphics, Reset);
         }
 

@@ -58,11 +58,11 @@ namespace Nucleon.Attribute
             Bounds = boundfore;
 
             if (channel != GH_CanvasChannel.Objects) return;
-            var renderEvgangelionCapsule = GH_Capsule.CreateTextCapsule(ButtonBounds, ButtonBounds,
+            var capsule = GH_Capsule.CreateTextCapsule(ButtonBounds, ButtonBounds,
                 GH_Palette.Black, Namec, 3, Activate ? 0 : 3);
             // The capsule holds drawing resources and is disposed right after it is drawn.
-            renderEvgangelionCapsule.Render(graphics, Selected, Owner.Locked, false);
-            renderEvgangelionCapsule.Dispose();
+            capsule.Render(graphics, Selected, Owner.Locked, false);
+            capsule.Dispose();
         }
 
         public override GH_ObjectResponse RespondToMouseDown(GH_Canvas sender, GH_CanvasMouseEvent e)
