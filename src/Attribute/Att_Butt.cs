@@ -48,18 +48,18 @@ namespace Nucleon.Attribute
         /// <summary>
         /// Gap between the button and the body.
         /// </summary>
-        private readonly int loffset = 5;
+        private readonly int gap = 5;
         /// <summary>
         /// Button height.
         /// </summary>
-        private readonly int wwww = 22;
+        private readonly int buttonHeight = 22;
 
         protected override void Layout()
         {
             base.Layout();
 
 
-            var deltaHeight = wwww + loffset;
+            var deltaHeight = buttonHeight + gap;
             bound_base = Bounds;
             bound_this = bound_base;
             bound_this.Height = bound_base.Height + deltaHeight;
@@ -68,7 +68,7 @@ namespace Nucleon.Attribute
             bound_this.Y = bound_this.Y - deltaHeight;
 
             ButtonBounds = Rectangle.Round(bound_this);
-            ButtonBounds.Height = wwww;
+            ButtonBounds.Height = buttonHeight;
             // Puts the button's top edge 27 units above the body, leaving a 5-unit gap under it.
             ButtonBounds.Y = (int) bound_base.Top - deltaHeight;
             Bounds = bound_this;
