@@ -15,10 +15,10 @@ namespace Nucleon.Attribute
     {
         private readonly float w = 100;
 
-        public Att_but2(GH_Component owner, string name, float ww) : base(owner)
+        public Att_but2(GH_Component owner, string name, float width) : base(owner)
         {
             Namec = name;
-            w = ww;
+            w = width;
         }
 
         public bool Activate;

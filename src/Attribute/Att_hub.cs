@@ -22,19 +22,19 @@ namespace Nucleon.Attribute
         private readonly bool hasrep = false;
         private readonly float w = 100;
 
-        public Att_hub(GH_Component owner, string name, float ww)
+        public Att_hub(GH_Component owner, string name, float width)
             : base(owner)
         {
             Namec = name;
-            w = ww;
+            w = width;
             hasbut = true;
         }
 
-        public Att_hub(GH_Component owner, string name, float ww, bool HasReport)
+        public Att_hub(GH_Component owner, string name, float width, bool HasReport)
             : base(owner)
         {
             Namec = name;
-            w = ww;
+            w = width;
             hasbut = true;
             hasrep = HasReport;
         }

@@ -24,10 +24,10 @@ namespace Nucleon.Attribute
         private int n = 1;
         private int space = 10;
 
-        public Att_radio(IGH_Component component, int nu, int size)
+        public Att_radio(IGH_Component component, int count, int size)
             : base(component)
         {
-            n = nu;
+            n = count;
             space = size;
             // Dot pitch is 1.4 times the dot size, so size 10 gives 14.
             dist = space * gappercent;

@@ -24,9 +24,9 @@ namespace Nucleon.Attribute
         private int n = 1;
         private int space = 10;
         private string[] tags;
-        private float www;
+        private float widen;
 
-        public Att_radiotag(IGH_Component component, string[] tagsnames, int size, float ww)
+        public Att_radiotag(IGH_Component component, string[] tagsnames, int size, float widening)
             : base(component)
         {
             tags = tagsnames;
@@ -34,14 +34,14 @@ namespace Nucleon.Attribute
             n = tagsnames.Length;
             space = size;
             dist = space * gappercent;
-            www = ww;
+            widen = widening;
         }
 
         protected override void Layout()
         {
             base.Layout();
             var r = Bounds;
-            r.Inflate(www, 0);
+            r.Inflate(widen, 0);
             // Space for n dots stacked at pitch 1.4 times size, plus 21 of margin.
             r.Height += dist*(n + 1) + 21;
             // Taken before Bounds changes so the dots start at the old body bottom.
@@ -54,13 +54,13 @@ namespace Nucleon.Attribute
             foreach (var v in Owner.Params.Output)
             {
                 var rr = v.Attributes.Bounds;
-                rr.Offset(www, 0);
+                rr.Offset(widen, 0);
                 v.Attributes.Bounds = rr;
             }
             foreach (var v in Owner.Params.Input)
             {
                 var rr = v.Attributes.Bounds;
-                rr.Offset(-www, 0);
+                rr.Offset(-widen, 0);
                 v.Attributes.Bounds = rr;
             }
             Buts = new List<Rectangle>();
