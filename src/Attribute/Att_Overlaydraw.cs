@@ -33,10 +33,10 @@ namespace Nucleon.Attribute
         /// Flips Y, because screen Y grows downward, then scales curve units by ten for the
         /// preview.
         /// </summary>
-        private readonly Transform e = Transform.Mirror(Plane.WorldZX) * Transform.Scale(Plane.WorldXY, 10, 10, 10);
+        private readonly Transform toCanvas = Transform.Mirror(Plane.WorldZX) * Transform.Scale(Plane.WorldXY, 10, 10, 10);
         private readonly int n = 4;
         private readonly Pen pen = new Pen(Color.Black, 1);
-        private readonly List<pocket> pokets = new List<pocket>();
+        private readonly List<pocket> pockets = new List<pocket>();
         private readonly int space = 10;
         private PointF[][][] v = new PointF[0][][];
 
@@ -51,8 +51,8 @@ namespace Nucleon.Attribute
         protected override void Layout()
         {
             // Pens are rebuilt on every layout, so the old ones are disposed first.
-            pokets.ForEach(i =>i.Style.Dispose());
-            pokets.Clear();
+            pockets.ForEach(i =>i.Style.Dispose());
+            pockets.Clear();
             base.Layout();
             // Width needed for the dots plus a 7 frame on each side; 4 dots at pitch 14 need 70.
             var diff = (dist * n + 14 - Bounds.Width) / 2;
@@ -82,13 +82,13 @@ namespace Nucleon.Attribute
                 Buts.Add(new Rectangle((int)(i * dist + start), ButtonBounds.Y, space, space));
 
             // Each curve list becomes polylines in canvas space, one point array per curve.
-            var t = Comp.CurveToshow.Select(i => i.Select(dryer).Where(j => j != null).ToArray()).ToArray();
+            var t = Comp.CurveToshow.Select(i => i.Select(CurveToPoints).Where(j => j != null).ToArray()).ToArray();
             var thick = ThicknessBank[Activate];
             try
             {
                 // Zip pairs curves with colors and stops at the shorter list; any exception leaves
                 // no preview.
-                pokets.AddRange(t.Zip(Comp.ColorToshow, (s, c) => new pocket(new Pen(c, thick), s)));
+                pockets.AddRange(t.Zip(Comp.ColorToshow, (s, c) => new pocket(new Pen(c, thick), s)));
             }
             catch (Exception)
             {
@@ -106,8 +106,8 @@ namespace Nucleon.Attribute
                 graphics.FillEllipse(Brushes.Black, r);
             }
             // Curves are drawn once, in the Objects pass, over the body.
-            if (channel != GH_CanvasChannel.Objects || !pokets.Any()) return;
-            foreach (var p in pokets)
+            if (channel != GH_CanvasChannel.Objects || !pockets.Any()) return;
+            foreach (var p in pockets)
             {
                 foreach (var j in p.Points)
                     graphics.DrawLines(p.Style, j);
@@ -138,16 +138,16 @@ namespace Nucleon.Attribute
         /// Converts a curve to points offset by Pivot; curves that are not already polylines are
         /// approximated first, and a failed approximation gives null.
         /// </summary>
-        private PointF[] dryer(Curve coo)
+        private PointF[] CurveToPoints(Curve curve)
         {
             // Works on a copy so the component's curve is not transformed.
-            var cc = coo.DuplicateCurve();
-            cc.Transform(e);
+            var copy = curve.DuplicateCurve();
+            copy.Transform(toCanvas);
             Polyline pl;
-            if (!cc.TryGetPolyline(out pl))
+            if (!copy.TryGetPolyline(out pl))
             {
-                var s = cc.ToPolyline(5, 10, 0.2, 1, 0.01, 1, 0.5, 10, true);
-                if (s == null || !s.TryGetPolyline(out pl)) return null;
+                var approximation = copy.ToPolyline(5, 10, 0.2, 1, 0.01, 1, 0.5, 10, true);
+                if (approximation == null || !approximation.TryGetPolyline(out pl)) return null;
             }
             return
                 pl.Select(
