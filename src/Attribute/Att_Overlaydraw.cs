@@ -55,7 +55,7 @@ namespace Nucleon.Attribute
             pockets.Clear();
             base.Layout();
             // Width needed for the dots plus a 7 frame on each side; 4 dots at pitch 14 need 70.
-            var diff = (dist * n + 14 - Bounds.Width) / 2;
+            var diff = (dist * n + frame * 2 - Bounds.Width) / 2;
             var r = Bounds;
             r.Inflate(diff, 0);
             r.Height += space + frame * 2;

@@ -37,7 +37,7 @@ namespace Nucleon.Attribute
         {
             base.Layout();
             // Widens the body to fit n dots plus 14 of frame; a negative diff narrows it.
-            var diff = (dist * n + 14 - Bounds.Width) / 2;
+            var diff = (dist * n + frame * 2 - Bounds.Width) / 2;
             var r = Bounds;
             r.Inflate(diff, 0);
             // Adds room for one row of dots and a frame above and below it.
