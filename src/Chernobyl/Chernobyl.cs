@@ -19,7 +19,7 @@ namespace Nucleon.Chernobyl
     /// </summary>
     internal class patt_click : GH_LinkedParamAttributes
     {
-        bool rs = false;
+        bool filled = false;
         public patt_click(IGH_Param param, IGH_Attributes parent) : base(param, parent)
         {
 
@@ -29,14 +29,14 @@ namespace Nucleon.Chernobyl
             var b = System.Drawing.Rectangle.Round(Bounds);
             b.Inflate(10, 10);
             graphics.DrawRectangle(System.Drawing.Pens.Crimson, b);
-            if (rs) graphics.FillRectangle(System.Drawing.Brushes.Crimson, b);
+            if (filled) graphics.FillRectangle(System.Drawing.Brushes.Crimson, b);
 
         }
         public override GH_ObjectResponse RespondToMouseDoubleClick(GH_Canvas sender, GH_CanvasMouseEvent e)
         {
             // The toggle only changes drawing; re-solving the owner and refreshing the canvas make
             // the new state show at once.
-            rs = !rs;
+            filled = !filled;
             Owner.ExpireSolution(true);
             sender.Refresh();
             return GH_ObjectResponse.Release;
@@ -87,7 +87,7 @@ namespace Nucleon.Chernobyl
                 p = new List<string>();
             // ToList takes a copy of the object list first, so each output list has one entry per
             // document object, all in the same order.
-            foreach (var i in (OnPingDocument().Objects).ToList())
+            foreach (var i in OnPingDocument().Objects.ToList())
             {
                 n.Add(i.Name);
                 nn.Add(i.NickName);
