@@ -53,7 +53,7 @@ namespace Nucleon.Chernobyl
 
             int index = 0;
             IGH_DocumentObject c = myParent.Attributes.Parent.DocObject;
-            string obj = myParent.Attributes.Parent.DocObject.ToString();
+            string typeName = myParent.Attributes.Parent.DocObject.ToString();
 
             // This assumes the parent is a GH_Component; any other owner would make component
             // null.
@@ -70,9 +70,9 @@ namespace Nucleon.Chernobyl
                 // The type name is split on dots: the first part is reported as the plugin and the
                 // last as the class. For example "A.B.C" gives "A" and "C", and a name with no
                 // dot throws before Class is set.
-                string[] abc = obj.Split('.');
-                DA.SetData(index++, abc[0]);
-                DA.SetData(index++, abc.Skip(1).Last());
+                string[] parts = typeName.Split('.');
+                DA.SetData(index++, parts[0]);
+                DA.SetData(index++, parts.Skip(1).Last());
 
             }
             catch (Exception)
