@@ -52,8 +52,8 @@ namespace Nucleon.Abstracts
             NickName = ChunkyName.Select(i => i.Substring(0, 3)).JoinFit();
         }
 
-        private Color _C = Color.Empty;
-        public NucleComp(Color c) : this() => _C = c;
+        private Color _tint = Color.Empty;
+        public NucleComp(Color c) : this() => _tint = c;
 
         /// <summary>
         /// Components whose sub-category is "Hidden" are kept off the toolbar.
@@ -111,8 +111,8 @@ namespace Nucleon.Abstracts
         {
             get
             {
-                if (!_C.IsEmpty)
-                    return _C;
+                if (!_tint.IsEmpty)
+                    return _tint;
                 // Colour chosen from the namespace; a colour passed to the constructor takes
                 // precedence.
                 return Taxonomy switch
@@ -126,16 +126,16 @@ namespace Nucleon.Abstracts
             }
         }
 
-        static Bitmap CreateIcon(string tc, Color textcolor, Brush backColor)
+        static Bitmap CreateIcon(string text, Color textcolor, Brush backColor)
         {
             //icon defaults
             var size = GH_FontServer.StandardBold.Size;
             var center = new PointF(12, 14);
-            if (tc.Length > 2)
+            if (text.Length > 2)
             {
                 // Text longer than 2 characters is shrunk to fit about 20 pixels wide and moved up
                 // a little to stay centred.
-                var scale = 20 / GH_FontServer.StringWidth(tc, GH_FontServer.StandardBold);
+                var scale = 20 / GH_FontServer.StringWidth(text, GH_FontServer.StandardBold);
                 size *= scale;
                 center.Y -= (1 - scale) * 2;
             }
@@ -157,7 +157,7 @@ namespace Nucleon.Abstracts
             // whatever the display scaling.
             var font = new Font(GH_FontServer.StandardBold.FontFamily, size / GH_GraphicsUtil.UiScale,
                 GH_FontServer.StandardBold.Style);
-            GH_GraphicsUtil.RenderCenteredText(graphics, tc, font, textcolor, center);
+            GH_GraphicsUtil.RenderCenteredText(graphics, text, font, textcolor, center);
             graphics.Flush();
             graphics.Dispose();
             font.Dispose();
@@ -170,10 +170,9 @@ namespace Nucleon.Abstracts
             {
                 var col = Tint;
                 using var brush = new SolidBrush(col);
-                Color r;
                 // Dark text on light tints and light text on dark tints, split at brightness 0.5.
-                r = col.GetBrightness() > 0.5 ? Color.FromArgb(56, 63, 65) : Color.FromArgb(209, 224, 227);
-                return CreateIcon(abr(), r, brush);
+                var textColor = col.GetBrightness() > 0.5 ? Color.FromArgb(56, 63, 65) : Color.FromArgb(209, 224, 227);
+                return CreateIcon(abr(), textColor, brush);
             }
         }
 
