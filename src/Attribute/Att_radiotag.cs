@@ -74,7 +74,7 @@ namespace Nucleon.Attribute
         {
             base.Render(canvas, graphics, channel);
 
-            var df = FontServer.smallerAdjusted;
+            var font = FontServer.smallerAdjusted;
             var pen = new Pen(Color.Black, 1);
 
             if (channel == GH_CanvasChannel.Wires)
@@ -88,7 +88,7 @@ namespace Nucleon.Attribute
                     p.X += space + 3;
                     var activ = i == Activate;
                     // The chosen tag is drawn black, the others gray.
-                    graphics.DrawString(tags[i], df, activ ? Brushes.Black : Brushes.DimGray, p);
+                    graphics.DrawString(tags[i], font, activ ? Brushes.Black : Brushes.DimGray, p);
                     if (!activ)
                         continue;
                     r.Inflate(-2, -2);
