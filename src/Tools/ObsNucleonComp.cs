@@ -4,7 +4,6 @@ using Grasshopper.Kernel;
 using Grasshopper;
 using Grasshopper.Kernel.Parameters;
 using System.Drawing;
-using static System.Windows.Forms.LinkLabel;
 
 namespace Nucleon.Tools
 {
